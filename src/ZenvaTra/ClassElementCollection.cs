@@ -362,16 +362,18 @@ namespace ZenvaTra
 					if(element.PlayStyle.Value != (int) PlayStyle.Type.DoublePlay) continue;
 				}
 
+				int	classValue	=	element.Class.Value;
+				if(element.PlayStyle.Value == (int) PlayStyle.Type.DoublePlay) classValue += 2;
 				switch(_ClassCondition.Value)
 				{
 				case Condition.Type.Equal:
-					if(element.Class.Value != _Class.Value) continue;
+					if(classValue != _Class.Value) continue;
 					break;
 				case Condition.Type.Above:
-					if(element.Class.Value < _Class.Value) continue;
+					if(classValue < _Class.Value) continue;
 					break;
 				case Condition.Type.Below:
-					if(element.Class.Value > _Class.Value) continue;
+					if(classValue > _Class.Value) continue;
 					break;
 				}
 

@@ -4,6 +4,12 @@ namespace ZenvaTra
 {
 	public struct PlayStyle
 	{
+		public enum Type
+		{
+			SinglePlay = 0,
+			DoublePlay = 1,
+		}
+
 		public int Value;
 		
 		public PlayStyle(int value)

@@ -1245,7 +1245,7 @@ namespace ZenvaTra
 				item.SubItems.Add(element.PlayStyle.ToString());
 				item.SubItems.Add(element.Class.ToString(element.PlayStyle));
 				item.SubItems.Add(element.Rate.ToString() + "％");
-				item.SubItems.Add(element.Date.ToString("MM/dd hh:mm"));
+				item.SubItems.Add(element.Date.ToString("MM/dd HH:mm"));
 				item.SubItems.Add(element.Area);
 				item.SubItems.Add(element.PlaceArea);
 				item.SubItems.Add(element.Place);
