@@ -1,8 +1,9 @@
 # Stand-in for the IIDX 17 SIRIUS class ranking site (www.konami.jp ... class_show.php), which is gone.
 # It serves the holders of a ZenvaTra data file (the tab-separated Shift-JIS format that 開く reads)
-# as the EUC-JP ranking pages that SiriusClassGetter.ParseHtml reads. The program reaches it as an
-# HTTP proxy:  python3 stubs/ranking_server.py DATA_FILE PORT
-#              http_proxy=http://127.0.0.1:PORT mono src/bin/Debug/net48/ZenvaTra.exe
+# as the EUC-JP ranking pages that SiriusClassGetter.ParseHtml reads; a page with no holders is not
+# found. The program reaches it as an HTTP proxy:
+#   python3 stubs/ranking_server.py DATA_FILE PORT
+#   http_proxy=http://127.0.0.1:PORT mono src/bin/Debug/net48/ZenvaTra.exe
 import sys
 from http.server import BaseHTTPRequestHandler, HTTPServer
 from urllib.parse import urlsplit, parse_qs
@@ -18,6 +19,8 @@ def load(path):
 
 def page_html(rows, play_style, iidx_class, page):
 	holders = [r for r in rows if r[1] == str(play_style) and r[2] == str(iidx_class)]
+	if not holders[page * PAGE_SIZE:(page + 1) * PAGE_SIZE]:
+		return None
 	lines = ['<html>', '<body>', '<div id="rank_area">', '<table class="ranking">',
 		'<tr>', '<th>DJ NAME</th>', '<th>達成率</th>', '<th>取得日</th>', '<th>所属エリア</th>', '<th>店舗</th>', '<th>コメント</th>', '</tr>']
 	for name, _, _, rate, date, area, place_area, place, comment in holders[page * PAGE_SIZE:(page + 1) * PAGE_SIZE]:
@@ -43,7 +46,11 @@ class RankingHandler(BaseHTTPRequestHandler):
 		if url.path != RANKING_PATH or not all(k in query for k in ("type", "class", "page")):
 			self.send_error(404)
 			return
-		body = page_html(self.server.rows, int(query["type"][0]), int(query["class"][0]), int(query["page"][0])).encode("euc_jp")
+		html = page_html(self.server.rows, int(query["type"][0]), int(query["class"][0]), int(query["page"][0]))
+		if html is None:
+			self.send_error(404)
+			return
+		body = html.encode("euc_jp")
 		self.send_response(200)
 		self.send_header("Content-Type", "text/html; charset=EUC-JP")
 		self.send_header("Content-Length", str(len(body)))

@@ -57,9 +57,19 @@ namespace ZenvaTra
 			while(true) {
 				string tmpUrl = url + "&page=" + pageNo.ToString();
 				System.Net.HttpWebRequest httpWebRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(tmpUrl);
-				System.Net.HttpWebResponse httpWebResponse = (System.Net.HttpWebResponse)httpWebRequest.GetResponse();
+				System.Net.HttpWebResponse httpWebResponse;
+				try {
+					httpWebResponse = (System.Net.HttpWebResponse)httpWebRequest.GetResponse();
+				}
+				catch (System.Net.WebException e) {
+					httpWebResponse = e.Response as System.Net.HttpWebResponse;
+					if (httpWebResponse == null) {
+						throw;
+					}
+				}
 				System.Net.HttpStatusCode statusCode = httpWebResponse.StatusCode;
 				if (statusCode.Equals(System.Net.HttpStatusCode.NotFound)) {
+					httpWebResponse.Close();
 					break;
 				}
 				if (!statusCode.Equals(System.Net.HttpStatusCode.OK)) {

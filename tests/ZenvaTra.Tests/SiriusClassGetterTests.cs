@@ -67,6 +67,7 @@ namespace ZenvaTra.Tests
 				ClassElement	kazu	=	holders[2];
 				Assert.Equal("", kazu.PlaceArea);
 				Assert.Equal("札幌ゲームパーク", kazu.Place);
+				Assert.Empty(getter.Get(new PlayStyle(1), new IIDXClass(7)));
 
 				stub.Kill();
 				stub.WaitForExit();
