@@ -410,7 +410,7 @@ namespace ZenvaTra
 					break;
 				}
 
-				switch((int)(_DateFrom.Ticks == 0 ? 0 : 1) | (int)(_DateTo.Ticks == 0 ? 0 : 2))
+				switch((_DateFrom.Ticks == 0 ? 0 : 1) | (_DateTo.Ticks == 0 ? 0 : 2))
 				{
 				case 1:
 					if(element.Date < _DateFrom) continue;
@@ -455,7 +455,7 @@ namespace ZenvaTra
 				ret += (_CommentRegex != null)  ? "(正)" : "";
 				ret += "  ";
 			}
-			switch((int)(_PlayStyleSp ? 1 : 0) | (int)(_PlayStyleDp ? 2 : 0))
+			switch((_PlayStyleSp ? 1 : 0) | (_PlayStyleDp ? 2 : 0))
 			{
 			case 1: ret += "SP  "; break;
 			case 2: ret += "DP  "; break;
@@ -493,7 +493,7 @@ namespace ZenvaTra
 				ret += _PlaceAreaCondition.ToString();
 				ret += "]  ";
 			}
-			switch((int)(_DateFrom.Ticks == 0 ? 0 : 1) | (int)(_DateTo.Ticks == 0 ? 0 : 2))
+			switch((_DateFrom.Ticks == 0 ? 0 : 1) | (_DateTo.Ticks == 0 ? 0 : 2))
 			{
 			case 1:
 				ret += "取得日：" + _DateFrom.ToString("MM/dd") + "以降  ";
